@@ -2,7 +2,7 @@ namespace OMSIVariableListGenerator.Model;
 
 public enum ObjectType
 {
-	Vehicle,
+	RoadVehicle,
 	SceneryObject
 }
 
