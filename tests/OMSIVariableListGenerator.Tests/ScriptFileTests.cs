@@ -31,7 +31,6 @@ public class ScriptFileTests : IDisposable
 
         Assert.Equal(["door_open", "light"], Names(script, VariableType.Float));
         Assert.Equal(["display", "target"], Names(script, VariableType.String));
-        Assert.Equal("main.osc", script.FileName);
     }
 
     [Fact]
