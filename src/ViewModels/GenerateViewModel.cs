@@ -97,13 +97,13 @@ public class GenerateViewModel : BindableBase
             {
                 InfoBarOpen = true;
 
-                HashSet<string> foundDuplicates = [];
+                HashSet<(string, VariableType)> foundDuplicates = [];
                 foreach (Variable allDuplicatedVariable in allDuplicatedVariables)
                 {
-                    if (foundDuplicates.Contains(allDuplicatedVariable.Name))
+                    if (foundDuplicates.Contains((allDuplicatedVariable.Name, allDuplicatedVariable.Type)))
                         allDuplicatedVariable.IsDuplicate = true;
                     else
-                        foundDuplicates.Add(allDuplicatedVariable.Name);
+                        foundDuplicates.Add((allDuplicatedVariable.Name, allDuplicatedVariable.Type));
                 }
             }
 
