@@ -13,29 +13,28 @@ using Window = Microsoft.UI.Xaml.Window;
 
 namespace OMSIVariableListGenerator.View;
 
- public sealed partial class GeneratePage : Page
- {
-     public GeneratePage()
-     {
-         this.InitializeComponent();
-         ((App)Application.Current).Container.GetService<DialogService>()!.Initialize(this);        
-     }
-     
-     public async Task<ContentDialogResult> ShowDialogAsync(string title, string message)
-     {
-         ContentDialog dialog = new()
-         {
-             XamlRoot = Content.XamlRoot,
-             Style = Application.Current.Resources["DefaultContentDialogStyle"] as Style,
-             Title = title,
-             PrimaryButtonText = "OK",
-             DefaultButton = ContentDialogButton.Primary,
-             Content = message
-         };
-         
-         var result = await dialog.ShowAsync();
-         return result;
-     }
+public sealed partial class GeneratePage : Page
+{
+    public GeneratePage()
+    {
+        this.InitializeComponent();
+        ((App)Application.Current).Container.GetService<DialogService>()!.Initialize(this);
+    }
 
-     public GenerateViewModel ViewModel { get; } = ((App)Application.Current).Container.GetService<GenerateViewModel>()!;
- }
+    public async Task<ContentDialogResult> ShowDialogAsync(string title, string message)
+    {
+        ContentDialog dialog = new()
+        {
+            XamlRoot = Content.XamlRoot,
+            Style = Application.Current.Resources["DefaultContentDialogStyle"] as Style,
+            Title = title,
+            PrimaryButtonText = "OK",
+            DefaultButton = ContentDialogButton.Primary,
+            Content = message
+        };
+
+        return await dialog.ShowAsync();
+    }
+
+    public GenerateViewModel ViewModel { get; } = ((App)Application.Current).Container.GetService<GenerateViewModel>()!;
+}
