@@ -43,13 +43,12 @@ public partial class ScriptFile : List<Variable>
                     .Split("\r\n")
                 : [];
 
-        string path = fullFilePath;
         List<Variable> floatVariables =
             ProcessMatches(FloatVariableRegex().Matches(code), VariableType.Float, floatPredefinedVariableNames);
         List<Variable> stringVariables =
             ProcessMatches(StringVariableRegex().Matches(code), VariableType.String, stringPredefinedVariableNames);
 
-        return new ScriptFile(path, [.. floatVariables, .. stringVariables]);
+        return new ScriptFile(fullFilePath, [.. floatVariables, .. stringVariables]);
     }
 
     static List<Variable> ProcessMatches(MatchCollection matchCollection, VariableType type,
