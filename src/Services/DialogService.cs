@@ -5,7 +5,7 @@ namespace OMSIVariableListGenerator.Services;
 
 public class DialogService
 {
-    GeneratePage _generatePage;
+    GeneratePage? _generatePage;
 
     public void Initialize(GeneratePage generatePage)
     {

@@ -121,7 +121,7 @@ public class GenerateViewModel : BindableBase
 
     async void GenerateAndCopyScripts()
     {
-        VarlistGenerationResult result = await GenerateVarlistsAsync();
+        VarlistGenerationResult? result = await GenerateVarlistsAsync();
 
         if (result == null) return;
 
@@ -134,9 +134,9 @@ public class GenerateViewModel : BindableBase
 
     async void GenerateVarlists() => await GenerateVarlistsAsync();
 
-    async Task<VarlistGenerationResult>? GenerateVarlistsAsync(bool splitFiles = true)
+    async Task<VarlistGenerationResult?> GenerateVarlistsAsync(bool splitFiles = true)
     {
-        VarlistGenerationResult result = null!;
+        VarlistGenerationResult? result = null;
         try
         {
             result = await VarlistHelper.GenerateVarlist(_scriptFiles, splitFiles);
